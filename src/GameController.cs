@@ -327,6 +327,10 @@ public class GameController : MonoBehaviour, IInterstitialAdListener, IBannerAdL
         return tempVec2;
 
     }
+    void setdeath()
+    {
+        _PC.death = false;
+    }
     public void Restart()
     {
         startTimer = false;
