@@ -21,8 +21,8 @@ public class CoinController : MonoBehaviour
         {
             Destroy(gameObject);
         }
-        // Moves speed units per frame along local down, so drift depends on frame rate.
-        transform.position -= transform.up * speed;
+        // Moves speed units per physics step along local down, scaled by the frame's time.
+        transform.position -= transform.up * (speed * Time.deltaTime / Time.fixedDeltaTime);
     }
     IEnumerator checkDistansePlayer()
     {

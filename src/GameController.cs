@@ -172,12 +172,12 @@ public class GameController : MonoBehaviour, IInterstitialAdListener, IBannerAdL
     public void setPause_BT()
     {
         pauseState = !pauseState;
-        SetPause(!pauseState);
+        SetPause(pauseState);
         panel_with_sound_bt.SetActive(pauseState);
     }
     public void SetPause(bool _state)
     {
-        if (pauseState == false)
+        if (_state == false)
         {
             
             _PC.rb.isKinematic = false;
@@ -220,6 +220,8 @@ public class GameController : MonoBehaviour, IInterstitialAdListener, IBannerAdL
         }
         if (CurCoolDown <= 0)
         {
+            startTimer = false;
+            CurCoolDown = MaxCoolDown;
             PanelGameOver.SetActive(true);
             _PC.Death();
             scoreP_text_coins.text = _PC.achiv_counter_coins + "";

@@ -22,8 +22,8 @@ public class PaternMove : MonoBehaviour
         {
             Destroy(gameObject);
         }
-        // The move is per frame rather than per second, so the frame rate changes the fall speed.
-        transform.position -= transform.up * speed;
+        // speed is the move per physics step, scaled by the frame's time so the frame rate does not change it.
+        transform.position -= transform.up * (speed * Time.deltaTime / Time.fixedDeltaTime);
     }
     IEnumerator checkSpeed()
     {

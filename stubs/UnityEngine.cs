@@ -314,7 +314,7 @@ namespace UnityEngine
         internal static List<Routine> routines = new List<Routine>();
         internal static List<(MonoBehaviour b, string method, float due)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static List<Action> later = new List<Action>();
-        internal static float time;
+        internal static float time, frameTime = 0.02f;
         static int frame;
         static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
         static Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -328,6 +328,7 @@ namespace UnityEngine
             touching.Clear();
             PlayerPrefs.ints.Clear();
             time = frame = 0;
+            frameTime = 0.02f;
             Time.timeScale = 1;
             Random.InitState(0);
             SceneManager.active = SceneManager.requested = null;
@@ -346,8 +347,8 @@ namespace UnityEngine
         static void Frame()
         {
             frame++;
-            Time.unscaledDeltaTime = 0.02f;
-            Time.deltaTime = 0.02f * Time.timeScale;
+            Time.unscaledDeltaTime = frameTime;
+            Time.deltaTime = frameTime * Time.timeScale;
             time += Time.deltaTime;
             List<Action> due = later;
             later = new List<Action>();

@@ -131,8 +131,11 @@ public class GameTests
         Engine.Run(2);
         Assert.False(Appodeal.isLoaded(Appodeal.INTERSTITIAL));
         Assert.Equal(0, PlayerPrefs.GetInt("countRestart"));
+        Assert.Equal(0, Time.timeScale);
         Engine.Run(1);
         Assert.Contains("Appodeal. Interstitial opened", Debug.lines);
+        Click("Tutor");
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]
@@ -174,9 +177,12 @@ public class GameTests
         float y = pattern.transform.position.y;
         Engine.Run(10);
         Assert.Equal(y - 0.3f, pattern.transform.position.y, 3);
+        Engine.frameTime = 0.01f;
+        Engine.Run(20);
+        Assert.Equal(y - 0.6f, pattern.transform.position.y, 3);
         GameController.pauseState = true;
         Engine.Run(10);
-        Assert.Equal(y - 0.3f, pattern.transform.position.y, 3);
+        Assert.Equal(y - 0.6f, pattern.transform.position.y, 3);
         GameController.pauseState = false;
         pattern.transform.position = new Vector3(0, gc.camera.position.y - 51);
         Engine.Run(1);
@@ -340,7 +346,10 @@ public class GameTests
         GameController gc = Play();
         Engine.Run(60);
         Die(gc);
+        Vector3 fallen = gc.player.position;
         Engine.Run(250);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(fallen, gc.player.position);
         Assert.Equal(0.5f, gc.bgBtRestartFillAmount.fillAmount, 1);
         Engine.Run(260);
         Assert.True(gc.PanelGameOver.activeSelf && !gc.PanelRestart.activeSelf);
