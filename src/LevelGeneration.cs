@@ -70,8 +70,8 @@ public class LevelGeneration : MonoBehaviour
     {
         // The int overload returns whole numbers 0 to 99, so _chance works as a percent; for
         // example, 10 gives a 10/100 chance.
-        float onScrene = UnityEngine.Random.Range(0, 100);
-        if (_chance > onScrene)
+        float roll = UnityEngine.Random.Range(0, 100);
+        if (_chance > roll)
         {
             return true;
         }

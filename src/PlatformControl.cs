@@ -140,8 +140,8 @@ public class PlatformControl : MonoBehaviour
     }
     public static bool RoolDiceForCreateCoin(float _chance)
     {
-        float onScrene = Random.Range(0, 100);
-        if (_chance > onScrene)
+        float roll = Random.Range(0, 100);
+        if (_chance > roll)
         {
             return true;
         }
