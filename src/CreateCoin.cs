@@ -19,7 +19,7 @@ public class CreateCoin : MonoBehaviour
 
         GameObject newCoin = Instantiate(randomCoin(), transform.position, Quaternion.identity);
         // The coin becomes a sibling of this spawner, so it stays when the spawner deactivates.
-        newCoin.transform.SetParent(transform.parent.gameObject.transform);
+        newCoin.transform.SetParent(transform.parent);
         gameObject.SetActive(false);
     }
 

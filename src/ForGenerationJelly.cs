@@ -49,7 +49,7 @@ public class ForGenerationJelly : MonoBehaviour
             newObj = Instantiate(VerticalPlatform, transform.position, Quaternion.identity);
         }
         // At least one flag must be set, or newObj is still null here.
-        newObj.transform.SetParent(transform.parent.gameObject.transform);
+        newObj.transform.SetParent(transform.parent);
 
 
         // Hides the marker and deactivates the spawner, so each marker spawns once.

@@ -313,7 +313,7 @@ public class GameController : MonoBehaviour, IInterstitialAdListener, IBannerAdL
         allPlatform = null;
         tempVec2 = new Vector2(Camera.main.transform.position.x, Camera.main.transform.position.y);
         maxDistanse = 20;
-        allPlatform = GameObject.FindGameObjectsWithTag("Platform").Concat(GameObject.FindGameObjectsWithTag("PlatformFall")).ToArray().Concat(GameObject.FindGameObjectsWithTag("platformX2")).ToArray();
+        allPlatform = GameObject.FindGameObjectsWithTag("Platform").Concat(GameObject.FindGameObjectsWithTag("PlatformFall")).Concat(GameObject.FindGameObjectsWithTag("platformX2")).ToArray();
         for (int i = 0; i < allPlatform.Length; i++)
         {
             float distanceToPlatform = Vector3.Distance(allPlatform[i].transform.position, camera.transform.position);

@@ -31,7 +31,7 @@ public class PlatformControl : MonoBehaviour
 
 
         // This needs a child named Armature, or it throws.
-        Helper.getChildGameObject(gameObject, "Armature").gameObject.transform.localPosition = Vector3.zero;
+        Helper.getChildGameObject(gameObject, "Armature").transform.localPosition = Vector3.zero;
         _UAC = Helper.getChildGameObject(gameObject, "Armature").GetComponentInChildren<UnityArmatureComponent>();
         
 
