@@ -120,7 +120,7 @@ public class GameController : MonoBehaviour, IInterstitialAdListener, IBannerAdL
         }
 
         
-        StartCoroutine(checkNoads()); // проверка, если игрок после ко-да куплей нет ред ии гейм.
+        StartCoroutine(checkNoads()); // Checks every second until no_ads is bought, then turns the ads off.
 
         PlayerPrefs.SetInt("countRestart", countRestart);
         PlayerPrefs.Save();
@@ -156,7 +156,7 @@ public class GameController : MonoBehaviour, IInterstitialAdListener, IBannerAdL
         PanelRestart.SetActive(false);
         _SoundController._AudioSource_for_Musick.volume = 0.5f;
     }
-    IEnumerator checkNoads() // проверка, если игрок после ко-да куплей нет ред ии гейм.
+    IEnumerator checkNoads() // Checks every second until no_ads is bought, then turns the ads off.
     {
         yield return new WaitForSeconds(1f);
         if (state_ad == false && PurchaseManager.CheckBuyState("no_ads"))
